@@ -28,6 +28,7 @@ public class GlovesControll : MonoBehaviour
 
     public void Process()
     {
+        TouchInput();
         MoveGloves();
     }
 

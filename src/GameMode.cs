@@ -1,0 +1,6 @@
+public enum GameMode {
+	Standart,
+	Corner,
+	TimeAttack,
+	Goalkeeper
+}

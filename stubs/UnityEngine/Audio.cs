@@ -1,0 +1,38 @@
+// Stand-in for Unity's audio: clips are silent; the speaker prints `sound NAME` for each clip started above volume 0.
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public float length;
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool loop;
+        public float volume = 1;
+        bool playing;
+        float startedAt;
+
+        public bool isPlaying
+        {
+            get { return playing && (loop || clip == null || Time.time - startedAt < clip.length); }
+        }
+
+        public void Play()
+        {
+            playing = true;
+            startedAt = Time.time;
+            Speak(clip, volume);
+        }
+        public void Pause() { playing = false; }
+        public void Stop() { playing = false; }
+
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1) { Speak(clip, volume); }
+
+        static void Speak(AudioClip clip, float volume)
+        {
+            if (clip != null && volume > 0) Player.Out.WriteLine("sound " + clip.name);
+        }
+    }
+}
