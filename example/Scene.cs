@@ -46,8 +46,7 @@ public static class Scene
         GameDebug debug = Add<GameDebug>("GameDebug");
         debug.time_counter = Label("TimeCounter", debug.transform, -7, -4.4f, "");
         debug.frame_counter = Label("FrameCounter", debug.transform, -7, -4.8f, "");
-        Camera gui = Add<Camera>("GUICamera");
-        gui.transform.position = new Vector3(0, 0, -100);
+        Camera gui = Add<Camera>("GUICamera", null, new Vector3(0, 0, -100));
         gui.orthographic = true;
         gui.orthographicSize = 5;
 
@@ -99,17 +98,17 @@ public static class Scene
         choose_country.music = Clip("choose_music", 4);
         choose_country.choose_your_country = new Sprite("choose_your_country");
         choose_country.choose_opponent_country = new Sprite("choose_opponent_country");
-        choose_country.title = Sprite("Title", c, 0, 4, null);
+        choose_country.title = SpriteObject("Title", c, 0, 4, null);
         choose_country.countries = new SpriteRenderer[32];
         for (int i = 0; i < 32; i++)
         {
-            SpriteRenderer tile = Sprite(countries.countries_sprites[i].name, c, -6.3f + 1.8f * (i % 8), 2.5f - (i / 8), countries.countries_sprites[i]);
+            SpriteRenderer tile = SpriteObject(countries.countries_sprites[i].name, c, -6.3f + 1.8f * (i % 8), 2.5f - (i / 8), countries.countries_sprites[i]);
             Touchable<ChooseCountry>(tile.gameObject);
             choose_country.countries[i] = tile;
         }
-        choose_country.your_team_chooser = Sprite("YourChooser", c, 0, 0, new Sprite("your_chooser")).gameObject;
+        choose_country.your_team_chooser = SpriteObject("YourChooser", c, 0, 0, new Sprite("your_chooser")).gameObject;
         choose_country.your_team_chooser.AddComponent<Animator>();
-        choose_country.opponent_team_chooser = Sprite("OpponentChooser", c, 0, 0, new Sprite("opponent_chooser")).gameObject;
+        choose_country.opponent_team_chooser = SpriteObject("OpponentChooser", c, 0, 0, new Sprite("opponent_chooser")).gameObject;
         choose_country.opponent_team_chooser.AddComponent<Animator>();
         Button("Back", c, -6, -3.5f, GameButton.Action.Back);
         Button("Next", c, 6, -3.5f, GameButton.Action.Next);
@@ -119,9 +118,9 @@ public static class Scene
         score_country.country_score_parent = (RectTransform)Ui("ScoreList", score_country.transform, 0, 0).transform;
         GameObject prefabs = new GameObject("Prefabs");
         prefabs.SetActive(false);
-        score_country.country_score_prefab = Ui("CountryScore", prefabs.transform, 0, 0);
-        Img("Flag", score_country.country_score_prefab.transform, -0.8f, 0);
-        Label("Score", score_country.country_score_prefab.transform, 0.8f, 0, "0");
+        score_country.country_score_prefab = Ui("CountryEntry", prefabs.transform, 0, 0);
+        Img("EntryFlag", score_country.country_score_prefab.transform, -0.8f, 0);
+        Label("EntryScore", score_country.country_score_prefab.transform, 0.8f, 0, "0");
         Button("Back", score_country.transform, -7.5f, 4.3f, GameButton.Action.Back);
         score_country.source = score_country.gameObject.AddComponent<AudioSource>();
         score_country.music = Clip("scores_music", 4);
@@ -200,7 +199,7 @@ public static class Scene
         for (int i = 0; i < fans.Length; i++) Obj("Fans" + (i + 1), f, fans[i]).AddComponent<Fans>();
 
         // The keeper of the kick modes
-        GameObject keeper = pg.goalkeeper_human = Obj("Goalkeeper", f, new Vector3(0, 0, 46.5f));
+        GameObject keeper = pg.goalkeeper_human = Obj("Keeper", f, new Vector3(0, 0, 46.5f));
         keeper.AddComponent<Animation>();
         GoalkeeperAI ai = keeper.AddComponent<GoalkeeperAI>();
         ai.goalkeeper = keeper;
@@ -209,7 +208,7 @@ public static class Scene
         ai.save_bottom_far = new AnimationClip { name = "save_bottom_far", length = 1 };
         ai.save_top_near = new AnimationClip { name = "save_top_near", length = 1 };
         ai.save_top_far = new AnimationClip { name = "save_top_far", length = 1 };
-        ai.hips = Obj("Hips", keeper.transform, new Vector3(0, 1, 46.5f)).transform;
+        ai.hips = Obj("KeeperHips", keeper.transform, new Vector3(0, 1, 46.5f)).transform;
         ai._collider = Box("KeeperCollider", keeper.transform, new Vector3(0, 0.95f, 46.5f), new Vector3(0.9f, 1.9f, 0.4f), "Goalkeeper", false);
         ai._collider.SetActive(false);
 
@@ -350,7 +349,7 @@ public static class Scene
         return image;
     }
 
-    static SpriteRenderer Sprite(string name, Transform parent, float x, float y, Sprite sprite)
+    static SpriteRenderer SpriteObject(string name, Transform parent, float x, float y, Sprite sprite)
     {
         SpriteRenderer renderer = Obj(name, parent, new Vector3(x, y, UiZ)).AddComponent<SpriteRenderer>();
         renderer.sprite = sprite;

@@ -210,6 +210,7 @@ public class PlaygroundController : BaseController {
 		SetupMode ();
 		GlovesControll.Instance.Init ();
 		SwipeBall.Instance.Init ();
+		BallControll.Instance.Init ();
 		CameraController.Instance.SetupCamera ();
 		PlayerAI.Instance.Init ();
 		GoalkeeperAI.Instance.Init ();
