@@ -28,7 +28,7 @@ public class ManagerGoogle : MonoBehaviour
         last_banner_time = -banner_time;
 
         // Hides the purchase button when adverts were already disabled before this run.
-        if (AdmobManager.Instance.isAdvertsDisabled) {
+        if (PlayerPrefs.GetInt("AdmobDisabled") == 1) {
             purchase_btn.SetActive (false);
         }
     }
