@@ -14,7 +14,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { Player.Out.WriteLine(message); }
         public static void LogWarning(object message) { Player.Out.WriteLine("warning: " + message); }
-        public static void LogError(object message) { Player.Out.WriteLine("error: " + message); }
     }
 
     public static class Screen

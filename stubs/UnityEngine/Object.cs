@@ -1,6 +1,5 @@
 // Stand-in for Unity's object model (Object, GameObject, Component, Behaviour, Transform, RectTransform).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -254,23 +253,21 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform _parent;
         internal List<Transform> children = new List<Transform>();
         Vector3 _localPosition;
         Quaternion _localRotation = Quaternion.identity;
         Vector3 _localScale = Vector3.one;
-        internal int scriptMoves;
 
         public Transform parent { get { return _parent; } set { SetParent(value, true); } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int i) { return children[i]; }
         public Transform Find(string n) { return children.Find(c => c.name == n); }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-        public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; scriptMoves++; } }
-        public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; scriptMoves++; } }
+        public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
+        public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; } }
         public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
 
         public Vector3 position
@@ -283,8 +280,6 @@ namespace UnityEngine
             get { return _parent == null ? _localRotation : _parent.rotation * _localRotation; }
             set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale
         {
             get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); }
@@ -306,12 +301,6 @@ namespace UnityEngine
         }
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
-        internal void SetPhysicsPosition(Vector3 world)
-        {
-            _localPosition = _parent == null ? world : _parent.InverseTransformPoint(world);
-        }
-
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 pos = position, scale = lossyScale;
@@ -329,7 +318,6 @@ namespace UnityEngine
                 Vector3 ps = p == null ? Vector3.one : p.lossyScale;
                 _localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             }
-            scriptMoves++;
         }
 
         internal override Component Copy()

@@ -94,7 +94,7 @@ namespace UnityEngine
                 for (int i = 0; i < steps; i++)
                 {
                     pos += body.velocity * (dt / steps);
-                    t.SetPhysicsPosition(pos);
+                    t.position = pos;
                     foreach (Collider a in own)
                         foreach (Collider b in colliders)
                         {
@@ -122,7 +122,7 @@ namespace UnityEngine
                             }
                             if (trigger) continue;
                             pos += normal * depth;
-                            t.SetPhysicsPosition(pos);
+                            t.position = pos;
                             Bounce(body, normal);
                         }
                 }

@@ -60,7 +60,6 @@ namespace UnityEngine
             if (co.Step()) Player.coroutines.Add(co);
             return co;
         }
-        public void StopAllCoroutines() { Player.coroutines.RemoveAll(c => c.owner == this); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -93,9 +92,7 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float fixedDeltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get { return Player.FrameTime; } }
         public static float realtimeSinceStartup { get; internal set; }
-        public static int frameCount { get { return Player.FrameCount; } }
         public static float timeScale { get; set; } = 1;
     }
 
