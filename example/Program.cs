@@ -117,9 +117,7 @@ public static class Program
         return true;
     }
 
-    static Camera GuiCamera() { return GameObject.Find("GUICamera").GetComponent<Camera>(); }
-
-    static Vector2 Pixel(Component c) { return GuiCamera().WorldToScreenPoint(c.transform.position); }
+    static Vector2 Pixel(Component c) { return GetScreen.WorldToScreenPoint(c.transform.position); }
 
     /// Active touchables that the screen shows: not collapsed to zero size, centre on the screen.
     static List<BoxCollider2D> Touchables()

@@ -1,4 +1,5 @@
 // Stand-in for DOTween's shortcut extensions: DOFade, DOMoveX, DOScaleX and DOScale.
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,38 +9,22 @@ namespace DG.Tweening
     {
         public static Tweener DOFade(this Image target, float endValue, float duration)
         {
-            return DOTween.Add(new Tweener(target, duration, () =>
-            {
-                float from = target.color.a;
-                return e => { Color c = target.color; c.a = Tweener.Lerp(from, endValue, e); target.color = c; };
-            }));
+            return Float(target, duration, endValue, () => target.color.a, a => { Color c = target.color; c.a = a; target.color = c; });
         }
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
-            return DOTween.Add(new Tweener(target, duration, () =>
-            {
-                float from = target.alpha;
-                return e => target.alpha = Tweener.Lerp(from, endValue, e);
-            }));
+            return Float(target, duration, endValue, () => target.alpha, a => target.alpha = a);
         }
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration)
         {
-            return DOTween.Add(new Tweener(target, duration, () =>
-            {
-                float from = target.position.x;
-                return e => { Vector3 p = target.position; p.x = Tweener.Lerp(from, endValue, e); target.position = p; };
-            }));
+            return Float(target, duration, endValue, () => target.position.x, x => { Vector3 p = target.position; p.x = x; target.position = p; });
         }
 
         public static Tweener DOScaleX(this Transform target, float endValue, float duration)
         {
-            return DOTween.Add(new Tweener(target, duration, () =>
-            {
-                float from = target.localScale.x;
-                return e => { Vector3 s = target.localScale; s.x = Tweener.Lerp(from, endValue, e); target.localScale = s; };
-            }));
+            return Float(target, duration, endValue, () => target.localScale.x, x => { Vector3 s = target.localScale; s.x = x; target.localScale = s; });
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
@@ -49,6 +34,16 @@ namespace DG.Tweening
                 Vector3 from = target.localScale;
                 return e => target.localScale = new Vector3(Tweener.Lerp(from.x, endValue.x, e),
                     Tweener.Lerp(from.y, endValue.y, e), Tweener.Lerp(from.z, endValue.z, e));
+            }));
+        }
+
+        // One float, read when the delay ends and eased to its end value.
+        static Tweener Float(UnityEngine.Object target, float duration, float endValue, Func<float> get, Action<float> set)
+        {
+            return DOTween.Add(new Tweener(target, duration, () =>
+            {
+                float from = get();
+                return e => set(Tweener.Lerp(from, endValue, e));
             }));
         }
     }

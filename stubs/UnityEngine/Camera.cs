@@ -11,7 +11,6 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
         public float aspect { get { return Screen.width / (float)Screen.height; } }
 
         /// The first enabled camera tagged MainCamera on an active object.

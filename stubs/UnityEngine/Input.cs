@@ -9,7 +9,6 @@ namespace UnityEngine
     public struct Touch
     {
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
     }
 
@@ -18,7 +17,6 @@ namespace UnityEngine
         static readonly Queue<Touch> touches = new Queue<Touch>();
         static readonly Queue<KeyCode> keys = new Queue<KeyCode>();
         static Touch? current;
-        static Vector2 last;
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 
         public static int touchCount { get { return current.HasValue ? 1 : 0; } }
@@ -40,14 +38,7 @@ namespace UnityEngine
 
         internal static void NextFrame()
         {
-            current = null;
-            if (touches.Count > 0)
-            {
-                Touch t = touches.Dequeue();
-                t.deltaPosition = t.phase == TouchPhase.Began ? Vector2.zero : t.position - last;
-                last = t.position;
-                current = t;
-            }
+            current = touches.Count > 0 ? touches.Dequeue() : (Touch?)null;
             down.Clear();
             while (keys.Count > 0) down.Add(keys.Dequeue());
         }

@@ -112,7 +112,7 @@ namespace UnityEngine
         }
 
         // Runs change, then sends Awake, OnEnable and OnDisable to the scripts whose object became
-        // active or inactive by it.
+        // active or inactive by it. With no change (a new copy), every object was inactive before.
         internal static void Activate(GameObject root, Action change)
         {
             var objects = new List<GameObject>();
