@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 7, jobs 5-10: a round of each mode, pause, and the tutorial, played with touches.
+/// A round of each mode, pause, and the tutorial, played with touches.
 /// </summary>
 public class PlayTests
 {
@@ -115,6 +115,30 @@ public class PlayTests
         Assert.True(Game.Active("GameOverLabel"));
     }
 
+    /// Where the kicked ball crosses the goal line: its velocity, gravity, and the curve's push of 10 / 0.45 a second.
+    static Vector3 LineCrossing()
+    {
+        Vector3 p = Ball.GetPosition(), v = Ball.GetVelocity();
+        float t = (47 - p.z) / v.z;
+        return new Vector3(p.x + v.x * t + 11.1f * Ball.GetCurve().x * t * t, p.y + v.y * t - 4.9f * t * t, 47);
+    }
+
+    [Fact]
+    public void GoalkeeperCatchesBallOffItsLineOnce()
+    {
+        Game.ToMenu(false, 1);
+        Game.Play("Goalkeeper");
+        Until(() => !Ball.IsMoving());
+        Until(() => Ball.IsMoving());
+        // 0.26 m off the ball's line, inside the gloves' reach: the ball meets them in the step
+        // that also takes it past the line.
+        Vector3 s = Pg.goalkeeper_camera.WorldToScreenPoint(LineCrossing() + new Vector3(-0.1f, 0.24f, 0));
+        Game.Do($"hold {s.x:F0} {s.y:F0} 3");
+        Assert.Equal("000050", Game.Text("Score"));
+        Assert.Equal("1", Pg.saves_text.text);
+        Assert.Equal(0, Pg.penalty_cross.Count(c => c.activeSelf));
+    }
+
     [Fact]
     public void GoalkeeperCatchesHeldBallAndFifthGoalEnds()
     {
@@ -125,11 +149,7 @@ public class PlayTests
             Until(() => !Ball.IsMoving());
             float wait = Until(() => Ball.IsMoving());
             if (goals > 0) Assert.InRange(wait, 1.95f, 2.05f);
-            // Where the ball crosses the line: its velocity, gravity, and the curve's push of 10 / 0.45 a second.
-            Vector3 p = Ball.GetPosition(), v = Ball.GetVelocity();
-            float t = (47 - p.z) / v.z;
-            Vector3 at = new Vector3(p.x + v.x * t + 11.1f * Ball.GetCurve().x * t * t, p.y + v.y * t - 4.9f * t * t, 47);
-            Vector3 s = Pg.goalkeeper_camera.WorldToScreenPoint(at);
+            Vector3 s = Pg.goalkeeper_camera.WorldToScreenPoint(LineCrossing());
             if (goals > 0) s = new Vector3(s.x > 640 ? 0 : 1280, s.y > 360 ? 0 : 720);
             Game.Do($"hold {s.x:F0} {s.y:F0} 1.5");
             Assert.Equal(goals, Pg.penalty_cross.Count(c => c.activeSelf));

@@ -8,7 +8,8 @@ using Xunit;
 using Scenes = GameManager.Scenes;
 
 /// <summary>
-/// The screens around the rounds (issue 7, jobs 1-4 and 11-15), driven by taps, keys and frames.
+/// The screens around the rounds: splash, menu, settings, countries, leaderboard, credits, the rate
+/// prompt, ads, and the application's pause and quit, driven by taps, keys and frames.
 /// </summary>
 public class ScreenTests
 {

@@ -67,8 +67,9 @@ namespace UnityEngine
         // Current contacts: (collider of a moving body, the other collider).
         static readonly List<(Collider a, Collider b)> contacts = new List<(Collider, Collider)>();
 
-        /// One physics step, called by the player loop after FixedUpdate. The messages of new
-        /// contacts are sent once every body has moved.
+        /// One physics step, called by the player loop after FixedUpdate. A trigger's message is
+        /// sent in the sub-step where its contact begins; those of new collisions once every body
+        /// has moved.
         internal static void Simulate(float dt)
         {
             var colliders = new List<Collider>();
@@ -109,8 +110,10 @@ namespace UnityEngine
                                 contacts.Add((a, b));
                                 if (trigger)
                                 {
-                                    messages.Add((a.gameObject, "OnTriggerEnter", b));
-                                    messages.Add((b.gameObject, "OnTriggerEnter", a));
+                                    // Sent at once: the body goes on from where the scripts leave it.
+                                    a.gameObject.SendToScripts("OnTriggerEnter", b);
+                                    b.gameObject.SendToScripts("OnTriggerEnter", a);
+                                    pos = t.position;
                                 }
                                 else
                                 {
