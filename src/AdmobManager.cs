@@ -251,8 +251,7 @@ public class AdmobManager : MonoBehaviour {
 	
 	public void DestroyBanner ()
 	{
-		// Resets the ready flag so a later LoadBanner can request a new banner; the loading flag
-		// is left untouched.
+		// Resets the ready flag so a later LoadBanner can request a new banner.
 		isBannerReady = false;
 		AdmobAd.Instance().DestroyBannerAd();
 	}
@@ -277,9 +276,10 @@ public class AdmobManager : MonoBehaviour {
 			print (this.GetType().ToString() + " - OnReceiveAd() Fired.");
 		}
 		
-		// isBannerLoading is not cleared on success, only on failure; with isBannerReady set,
-		// LoadBanner skips any new request.
+		// Loading ends here as on failure; while isBannerReady stays set, LoadBanner skips any new
+		// request.
 		isBannerReady = true;
+		isBannerLoading = false;
 		
 		if (showIfBannerReady){
 			ShowBanner();
@@ -357,9 +357,10 @@ public class AdmobManager : MonoBehaviour {
 		
 		isInterstitialLoading = false;
 		
-		// Unlike the banner path, this retry ignores the disabled setting and repeats on every
-		// failure.
-		LoadInterstitial(showIfInterstitialReady);
+		// As on the banner path, the retry repeats on every failure until ads are disabled.
+		if (!isAdvertsDisabled){
+			LoadInterstitial(showIfInterstitialReady);
+		}
 	}
 	
 	private void OnPresentScreenInterstitial ()

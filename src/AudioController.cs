@@ -87,11 +87,10 @@ public static class AudioController {
             if (pause) {
                source.Pause();
             } else {
-                // Unpausing starts every tracked source of an enabled category, including one that
-                // ended by itself, since only StopStream and StopMusic remove entries. A disabled
-                // category stays paused.
+                // Unpausing resumes the paused sources of an enabled category; one that ended by
+                // itself stays silent. A disabled category stays paused.
                 if (enabled) {
-                    source.Play();
+                    source.UnPause();
                 }
             }
         }

@@ -160,7 +160,7 @@ public class BallControll : MonoBehaviour
             if (GameModes.Instance.GetPlayerMode() == PlayerMode.Corner)
             {
                 // Picks the left or right corner with equal odds: the sign of a random value gives
-                // ±30, which the check at 565 marks as a corner.
+                // ±30.
                 transform.position = new Vector3(Mathf.Sign(Random.Range(-100.0f, 100.0f)) * 30.0f, 0.11f, 47.0f);
             }
             else if (GameModes.Instance.GetPlayerMode() == PlayerMode.ShootOnGoal)
@@ -212,9 +212,9 @@ public class BallControll : MonoBehaviour
         }
 
 
-        // Corner is taken from the placed position; only the corner spots at x=±30 pass the 28
-        // limit.
-        corner = Mathf.Abs(transform.position.x) > 28.0f;
+        // Corner follows the mode that SetBall placed the ball for; free kicks can also start at
+        // x=-30, -29 or 29.
+        corner = !PlaygroundController.Instance.IsTutorial() && GameModes.Instance.GetPlayerMode() == PlayerMode.Corner;
         // Gives -1 or +1 to mirror corner forces for the side of the pitch; at x=0 it gives +1.
         corner_multipliyer = Mathf.Sign(transform.position.x);
 

@@ -590,6 +590,9 @@ public class PlaygroundController : BaseController {
 
 	public void GameOver () {
 		game_over = true;
+		// The roll-up stops with the game loop, so the full score is shown at once.
+		scores_counter_active = false;
+		SetupScores ();
 		// The mode score is stored first. Inside the callback, this round's score is added to your
 		// country and taken from the opponent.
 		ScoreManager.Instance.SetScore ( GameModes.Instance.GetCurrentMode (), GetScore() );

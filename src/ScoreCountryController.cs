@@ -28,9 +28,9 @@ public class ScoreCountryController : BaseController {
 	public override void Init () {
 		int count = ScoreManager.Instance.countries_scores_2.Count;
 		float _width = 14;
-		// An odd count rounds up, for example 7 countries gives 4 rows and a height of 10; 5 gives
-		// Round(2.5), which rounds to even, so 2 rows.
-		float _height = Mathf.Round ( count * 0.5f ) * dy;
+		// An odd count rounds up, for example 7 countries gives 4 rows and a height of 10, and 5
+		// gives 3 rows.
+		float _height = Mathf.Ceil ( count * 0.5f ) * dy;
 
 		country_score_parent.sizeDelta = new Vector2 ( _width, _height );
 

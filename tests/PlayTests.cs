@@ -66,7 +66,7 @@ public class PlayTests
     [Fact]
     public void SwipeThroughSidePointBendsAndShortTouchDoesNothing()
     {
-        Game.ToMenu(false, 1); // the keeper touches none of the three shots
+        Game.ToMenu(false, 10); // the keeper touches none of the three shots
         Game.Play("Standart");
         Game.Do("swipe 640 100 640 120", "wait 1");
         Assert.False(Ball.IsMoving());
@@ -92,6 +92,11 @@ public class PlayTests
         Assert.True(Ball.IsMoving());
         Assert.True(Mathf.Abs(Ball.GetPosition().x) < 25);
         Assert.Equal("1", Pg.shoots_text.text);
+
+        Game.ToMenu(false, 57); // a free kick from x = -29 is not a corner
+        Game.Play("Standart");
+        Assert.Equal(-29, Ball.GetPosition().x);
+        Assert.False(Ball.IsCorner());
     }
 
     [Fact]

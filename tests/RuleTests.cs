@@ -129,6 +129,15 @@ public class RuleTests
         AudioController.PauseStreams(false);
         Assert.True(source.isPlaying);
         AudioController.SetSoundsVolume(1);
+
+        // A sound that has ended does not start again when the game unpauses.
+        AudioSource once = new GameObject("once").AddComponent<AudioSource>();
+        AudioController.PlayStream(once, new AudioClip { name = "once", length = 1 });
+        Game.Do("wait 1.5");
+        AudioController.Pause(true);
+        AudioController.Pause(false);
+        Assert.False(once.isPlaying);
+        Assert.Equal(1, Count("sound once"));
     }
 
     [Fact]
@@ -177,6 +186,11 @@ public class RuleTests
         Assert.Equal(0, Count("ads show banner"));
         Assert.True(ads.isBannerReady);
         Assert.False(ads.isBannerVisible);
+        // A destroyed banner that had loaded is asked for again.
+        int loads = Count("ads load banner");
+        ads.DestroyBanner();
+        ads.LoadBanner();
+        Assert.Equal(loads + 1, Count("ads load banner"));
     }
 
     [Fact]
@@ -229,6 +243,13 @@ public class RuleTests
         }
         Assert.Equal(new[] { "000000", "000004", "000008", "000012", "000016", "000021" }, seen);
         Assert.Equal("21", Game.Text("CountryScore"));
+
+        // Points earned as the round ends are shown whole on the result panel.
+        pg.AddScore(10);
+        pg.GameOver();
+        Game.Do("wait 1");
+        Assert.Equal("51", Game.Text("ResultScore"));
+        Assert.Equal(51, ScoreManager.Instance.GetScoreCountry(Countries.Instance.GetYourCountry()));
     }
 
     [Fact]
@@ -343,6 +364,13 @@ public class RuleTests
         Assert.Equal(new Vector3(-2.5f, 3.75f, 0), list.GetChild(0).localPosition);
         Assert.Equal(new Vector3(2.5f, 3.75f, 0), list.GetChild(1).localPosition);
         Assert.Equal(new Vector3(-2.5f, -3.75f, 0), list.GetChild(6).localPosition);
+
+        Game.Do("back", "wait 2");
+        scores.Remove("Iran");
+        scores.Remove("USA");
+        Game.Do("tap Countries", "wait 2");
+        Assert.Equal(new Vector2(14, 7.5f), list.sizeDelta);
+        Assert.Equal(new Vector3(-2.5f, -2.5f, 0), list.GetChild(4).localPosition);
     }
 
     [Fact]

@@ -11,8 +11,8 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1;
-        bool playing;
-        float startedAt;
+        bool playing, paused;
+        float startedAt, pausedAt;
 
         public bool isPlaying
         {
@@ -22,11 +22,24 @@ namespace UnityEngine
         public void Play()
         {
             playing = true;
+            paused = false;
             startedAt = Time.time;
             Speak(clip, volume);
         }
-        public void Pause() { playing = false; }
-        public void Stop() { playing = false; }
+        public void Pause()
+        {
+            if (isPlaying) { paused = true; pausedAt = Time.time; }
+            playing = false;
+        }
+        // Resumes a paused clip where it stopped; a clip that ended or was stopped stays silent.
+        public void UnPause()
+        {
+            if (!paused) return;
+            paused = false;
+            playing = true;
+            startedAt += Time.time - pausedAt;
+        }
+        public void Stop() { playing = paused = false; }
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1) { Speak(clip, volume); }
 

@@ -24,5 +24,6 @@ namespace UnityEngine
 
         public static float Atan2(float y, float x) => MathF.Atan2(y, x);
         public static float Round(float f) => MathF.Round(f);
+        public static float Ceil(float f) => MathF.Ceiling(f);
     }
 }
