@@ -26,7 +26,7 @@ public class ScoreCountryController : BaseController {
 	}
 
 	public override void Init () {
-		int count = ScoreManager.Instance.countries_scores_2.Count;
+		int count = ScoreManager.Instance.countries_scores.Count;
 		float _width = 14;
 		// An odd count rounds up, for example 7 countries gives 4 rows and a height of 10, and 5
 		// gives 3 rows.
@@ -42,7 +42,7 @@ public class ScoreCountryController : BaseController {
 
 		List <KeyValuePair<Sprite,int>> list = new List<KeyValuePair<Sprite, int>>();
 
-		foreach ( KeyValuePair<string,int> pair in ScoreManager.Instance.countries_scores_2) {
+		foreach ( KeyValuePair<string,int> pair in ScoreManager.Instance.countries_scores) {
 			list.Add ( new KeyValuePair<Sprite, int> ( Countries.Instance.GetSpriteByName (pair.Key), pair.Value) );
 
 		}

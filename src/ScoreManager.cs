@@ -11,7 +11,7 @@ public class ScoreManager : MonoBehaviour {
 	/// <summary>
 	/// Total of every country in Countries' table, by its name.
 	/// </summary>
-	public Dictionary<string, int> countries_scores_2;
+	public Dictionary<string, int> countries_scores;
 
 	Dictionary<GameMode, int> scores;
 
@@ -27,9 +27,9 @@ public class ScoreManager : MonoBehaviour {
 		foreach ( GameMode mode in System.Enum.GetValues ( typeof ( GameMode ) ) ) {
 			scores [mode] = PlayerPrefs.GetInt ( "score_" + mode, 0 );
 		}
-		countries_scores_2 = new Dictionary<string, int> ();
+		countries_scores = new Dictionary<string, int> ();
 		foreach ( string name in Countries.Instance.countries.Values ) {
-			countries_scores_2 [name] = PlayerPrefs.GetInt ( "country_score_" + name, 0 );
+			countries_scores [name] = PlayerPrefs.GetInt ( "country_score_" + name, 0 );
 		}
 	}
 
@@ -45,11 +45,11 @@ public class ScoreManager : MonoBehaviour {
 	}
 
 	public int GetScoreCountry ( Country country ) {
-		return countries_scores_2 [Countries.Instance.countries [country]];
+		return countries_scores [Countries.Instance.countries [country]];
 	}
 
 	public void AddCountryScore ( Country country, int score ) {
-		countries_scores_2 [Countries.Instance.countries [country]] += score;
+		countries_scores [Countries.Instance.countries [country]] += score;
 	}
 
 	/// <summary>
@@ -66,7 +66,7 @@ public class ScoreManager : MonoBehaviour {
 		foreach ( KeyValuePair<GameMode, int> pair in scores ) {
 			PlayerPrefs.SetInt ( "score_" + pair.Key, pair.Value );
 		}
-		foreach ( KeyValuePair<string, int> pair in countries_scores_2 ) {
+		foreach ( KeyValuePair<string, int> pair in countries_scores ) {
 			PlayerPrefs.SetInt ( "country_score_" + pair.Key, pair.Value );
 		}
 	}

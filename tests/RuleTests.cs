@@ -353,7 +353,7 @@ public class RuleTests
     public void LeaderboardRowsRoundAnOddCountUp()
     {
         Game.ToMenu();
-        Dictionary<string, int> scores = ScoreManager.Instance.countries_scores_2;
+        Dictionary<string, int> scores = ScoreManager.Instance.countries_scores;
         scores.Clear();
         string[] names = { "Ghana", "Chile", "Japan", "Italy", "Spain", "Iran", "USA" };
         for (int i = 0; i < names.Length; i++) scores[names[i]] = 10 * i;
