@@ -13,7 +13,7 @@ public class BallControll : MonoBehaviour
     private bool collide = false;
     private bool corner = false;
 
-	private float corner_multipliyer = 1.0f;
+	private float corner_multiplier = 1.0f;
 
     bool inside_gate = false;
 
@@ -75,7 +75,7 @@ public class BallControll : MonoBehaviour
         // because the goal lies across the ball's path.
         force.x = force_params.x + (corner ? 0.0f : _direction.x * 2.0f);
         force.y = force_params.y + _direction.y * 1.0f;
-        force.z = force_params.z + (corner ? corner_multipliyer * _direction.x * 1.0f : 0.0f);
+        force.z = force_params.z + (corner ? corner_multiplier * _direction.x * 1.0f : 0.0f);
 
         GetComponent<Rigidbody>().AddForce(force, ForceMode.Impulse);
 
@@ -216,7 +216,7 @@ public class BallControll : MonoBehaviour
         // x=-30, -29 or 29.
         corner = !PlaygroundController.Instance.IsTutorial() && GameModes.Instance.GetPlayerMode() == PlayerMode.Corner;
         // Gives -1 or +1 to mirror corner forces for the side of the pitch; at x=0 it gives +1.
-        corner_multipliyer = Mathf.Sign(transform.position.x);
+        corner_multiplier = Mathf.Sign(transform.position.x);
 
 
         // goalkeeper
@@ -249,7 +249,7 @@ public class BallControll : MonoBehaviour
         if (!collide)
         {
             if (corner)
-                GetComponent<Rigidbody>().AddForce(new Vector3(0.0f, _force.y, corner_multipliyer * _force.x), ForceMode.Impulse);
+                GetComponent<Rigidbody>().AddForce(new Vector3(0.0f, _force.y, corner_multiplier * _force.x), ForceMode.Impulse);
             else
                 GetComponent<Rigidbody>().AddForce(new Vector3(_force.x,_force.y, 0.0f) * Time.deltaTime * 80.0f, ForceMode.Impulse);
 
@@ -264,7 +264,7 @@ public class BallControll : MonoBehaviour
         if (curving)
         {
             if (corner)
-                GetComponent<Rigidbody>().AddForce(new Vector3(0.0f, curve.y, corner_multipliyer * curve.x) * 10.0f * Time.fixedDeltaTime, ForceMode.Impulse);
+                GetComponent<Rigidbody>().AddForce(new Vector3(0.0f, curve.y, corner_multiplier * curve.x) * 10.0f * Time.fixedDeltaTime, ForceMode.Impulse);
             else                
                 GetComponent<Rigidbody>().AddForce(new Vector3(curve.x, curve.y, 0.0f) * 10.0f * Time.fixedDeltaTime, ForceMode.Impulse);
         }

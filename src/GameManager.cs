@@ -89,7 +89,7 @@ public class GameManager : MonoBehaviour
     }
 
     /** Добавление экрана в список */
-    private void AddLauyout(Scenes scene, BaseController layout)
+    private void AddLayout(Scenes scene, BaseController layout)
     {
         // Dictionary.Add throws if a scene is registered twice.
         tLayouts.Add(scene, new SceneReference(layout.self, layout.Init, layout.Release, layout.Process, layout.FixedProcess));
@@ -105,14 +105,14 @@ public class GameManager : MonoBehaviour
 
         /// Load layouts
         tLayouts = new Dictionary<Scenes, SceneReference>();
-        AddLauyout(Scenes.Menu, MenuController.Instance);
-        AddLauyout(Scenes.Playground, PlaygroundController.Instance);
-        AddLauyout(Scenes.Splash, SplashController.Instance);
-        AddLauyout(Scenes.ChooseCountry, ChooseCountryController.Instance);
-        AddLauyout(Scenes.ScoreCountry, ScoreCountryController.Instance);
-        AddLauyout(Scenes.Credits, CreditsController.Instance);
+        AddLayout(Scenes.Menu, MenuController.Instance);
+        AddLayout(Scenes.Playground, PlaygroundController.Instance);
+        AddLayout(Scenes.Splash, SplashController.Instance);
+        AddLayout(Scenes.ChooseCountry, ChooseCountryController.Instance);
+        AddLayout(Scenes.ScoreCountry, ScoreCountryController.Instance);
+        AddLayout(Scenes.Credits, CreditsController.Instance);
 
-        // Must follow every AddLauyout call so that all layouts start hidden. The fade screen is
+        // Must follow every AddLayout call so that all layouts start hidden. The fade screen is
         // left visible so the first open fade runs from opaque to clear.
         PrepareLayouts();
 

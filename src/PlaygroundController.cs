@@ -720,8 +720,8 @@ public class PlaygroundController : BaseController {
 	/// Cross-fades between the gameplay and pause/result panels. pause_animating blocks input and
 	/// the game loop until the fade ends, and the callback runs after that.
 	/// </summary>
-	public void EnableResultInterface ( bool enable, Callback callback = null, bool immeditely = false ) {
-		float time = immeditely ? 0 : 0.5f;
+	public void EnableResultInterface ( bool enable, Callback callback = null, bool immediately = false ) {
+		float time = immediately ? 0 : 0.5f;
 		pause_animating = true;
 		CanvasGroup pause_group =  pause_interface.GetComponent<CanvasGroup> ();
 		CanvasGroup game_group = gameplay_interface.GetComponent<CanvasGroup> ();
