@@ -40,8 +40,7 @@ public class CameraController : MonoBehaviour {
 	/// gives 0, and a gate along +x gives 90.
 	/// </summary>
 	float CalcAngle(float x, float y) {
-		float v = Mathf.Atan2(x, y);
-		return v / Mathf.PI * 180.0f;
+		return Mathf.Atan2(x, y) / Mathf.PI * 180.0f;
 	}
 
 	float WrapAngle(float value, float min, float max) {

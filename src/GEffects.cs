@@ -182,8 +182,7 @@ public static class GEffects {
                     callback();
                 }
             } else {
-                Callback cal = callback;
-                Fade(obj, time, enable ? 0 : 1, enable ? 1 : 0, 0, null, cal);
+                Fade(obj, time, enable ? 0 : 1, enable ? 1 : 0, 0, null, callback);
             }
         }
     }

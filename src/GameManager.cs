@@ -83,9 +83,8 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public static T GetRandomEnum<T>()
     {
-        System.Array A = System.Enum.GetValues(typeof(T));
-        T V = (T)A.GetValue(UnityEngine.Random.Range(0, A.Length));
-        return V;
+        System.Array values = System.Enum.GetValues(typeof(T));
+        return (T)values.GetValue(UnityEngine.Random.Range(0, values.Length));
     }
 
     /** Добавление экрана в список */
@@ -153,7 +152,7 @@ public class GameManager : MonoBehaviour
     {
         // Sets timeScale to 0 while the app is backgrounded and 1 on resume, overwriting any other
         // scale in use.
-        Time.timeScale = 1*(pause ? 0 : 1);
+        Time.timeScale = pause ? 0 : 1;
     }
     /// Close Game
     public void OnApplicationQuit()

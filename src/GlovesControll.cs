@@ -66,8 +66,7 @@ public class GlovesControll : MonoBehaviour
     public Vector3 ScreenToWorldPoint(Vector3 point)
     {
         // The ray origin lies on the camera's near plane, so no depth argument is needed.
-        Vector3 p = goalkeeper_camera.ScreenPointToRay(point).origin;
-        return p;
+        return goalkeeper_camera.ScreenPointToRay(point).origin;
     }
 
     public void SetTouchPoint(Vector2 point)
@@ -79,8 +78,7 @@ public class GlovesControll : MonoBehaviour
     }
     void Touch(TouchPhase phase, Vector2 point)
     {
-        Vector3 p = ScreenToWorldPoint(point);
-        target_position = p;
+        target_position = ScreenToWorldPoint(point);
      }
 
     void TouchInput()

@@ -57,8 +57,7 @@ public class PlayerAI : MonoBehaviour {
 
     public void Process() {
         if (kick_active) {
-            float time = Time.deltaTime;
-            kick_timer += time;
+            kick_timer += Time.deltaTime;
             // The kick fires once time_to_kick seconds after PrepareKick. KickBall clears
             // kick_active, so it does not repeat.
             if (kick_timer >= time_to_kick) {

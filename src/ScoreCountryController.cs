@@ -61,8 +61,7 @@ public class ScoreCountryController : BaseController {
 			Image image = clone.GetComponentInChildren<Image> ();
 			Text txt_score  = clone.GetComponentInChildren<Text> ();
 
-			Sprite sprite = pair.Key;
-			image.sprite = sprite;
+			image.sprite = pair.Key;
 			image.SetNativeSize ();
 			txt_score.text = pair.Value.ToString ();
 			objects [i] = clone;
