@@ -212,7 +212,7 @@ public class AdmobManager : MonoBehaviour {
 				// Places the banner at half the screen height minus half the banner height, and a
 				// quarter of the width minus a quarter of the banner width. For a 1136x640 screen
 				// and a 320x50 banner this gives 543 and 80.
-				AdmobAd.Instance().LoadBannerAd(BannerAdType, (int)((((float)Screen.height) * 0.5f) - (bannerSize.y * 0.5f)), (int)((((float)Screen.width) * 0.25f) - (bannerSize.x * 0.25f)), true);
+				AdmobAd.Instance().LoadBannerAd(BannerAdType, (int)((Screen.height * 0.5f) - (bannerSize.y * 0.5f)), (int)((Screen.width * 0.25f) - (bannerSize.x * 0.25f)), true);
 			} else if (Application.platform == RuntimePlatform.WP8Player) {
 				AdmobAd.Instance().LoadBannerAd(BannerAdType, BannerAdPosition, true);
 			}

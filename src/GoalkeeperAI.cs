@@ -96,7 +96,7 @@ public class GoalkeeperAI : MonoBehaviour {
             Vector3 dist = p2 - p1;
             
             Vector3 velocity = BallControll.Instance.GetVelocity();
-            Vector3 curve = (Vector3)BallControll.Instance.GetCurve();
+            Vector3 curve = BallControll.Instance.GetCurve();
 
             // Time for the ball to reach the keeper's z at its current z speed. A zero z speed
             // gives an infinite or NaN time, which fails the range checks below, so there is no

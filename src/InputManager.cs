@@ -82,7 +82,7 @@ public class InputManager : MonoBehaviour
     {
         Vector3 worldPosition = GetScreen.ScreenToWorldPoint(position);
         // A zero direction returns the collider under the point, limited to touchInputMask layers.
-        RaycastHit2D hit = Physics2D.Raycast( (Vector2)worldPosition, Vector2.zero, 20f, touchInputMask);
+        RaycastHit2D hit = Physics2D.Raycast( worldPosition, Vector2.zero, 20f, touchInputMask);
         if(hit.collider != null)
         {
             GameObject realObject = hit.transform.gameObject;
@@ -162,7 +162,7 @@ public class InputManager : MonoBehaviour
             CheckTouch(touch.phase, touch.position);
             // With no touch this keeps its last value, so the delta drops to zero after release.
             // For example, prev (1,2) and now (1.5,2) give a delta of (0.5,0).
-            touchPosition = (Vector2)GetScreen.ScreenToWorldPoint(touch.position);
+            touchPosition = GetScreen.ScreenToWorldPoint(touch.position);
         }
         deltaPosition = touchPosition - prevTouchPosition;
     }

@@ -414,7 +414,7 @@ public class PlaygroundController : BaseController {
 		int success = 0;
 		if ( shoots_count != 0 ) {
 			// Keeper mode rates saves per shot, kick modes rate goals per shot.
-			success = (int) (((float) ( GameModes.Instance.IsGoalkeeperMode () ? saves_count : goals_count)/(float)shoots_count) * 100);
+			success = (int) (((float) ( GameModes.Instance.IsGoalkeeperMode () ? saves_count : goals_count)/shoots_count) * 100);
 		}
 		success_text.text = "% " + success.ToString ();
 	}
