@@ -67,9 +67,9 @@ public class Countries : MonoBehaviour {
 
     public void Init()
     {
-        // The numeric defaults apply only when no choice has been saved yet.
-        current_your_country = (Country)PlayerPrefs.GetInt(your_country_key, 14);
-        current_opponent_country = (Country)PlayerPrefs.GetInt(opponent_country_key, 5);
+        // The defaults apply only when no choice has been saved yet.
+        current_your_country = (Country)PlayerPrefs.GetInt(your_country_key, (int)Country.Germany);
+        current_opponent_country = (Country)PlayerPrefs.GetInt(opponent_country_key, (int)Country.Brazil);
     }
 
     public Country GetCountryByName(string country_name)

@@ -1,6 +1,6 @@
 /// <summary>
-/// None first, then the order of the table in Countries, whose saved defaults 14 and 5 are Germany
-/// and Brazil.
+/// None first, then the order of the table in Countries. PlayerPrefs keeps the chosen countries as
+/// these numbers.
 /// </summary>
 public enum Country {
 	None,
