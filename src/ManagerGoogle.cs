@@ -19,8 +19,7 @@ public class ManagerGoogle : MonoBehaviour
 
     public void Init()
 	{
-        // Started by name, so renaming InputAds-style methods such as InitAds breaks this without
-        // a compile error.
+        // Started by name, so renaming InitAds breaks this without a compile error.
         StartCoroutine("InitAds");
 
         // Starting at minus the interval lets the first interstitial show at once: 0 - (-90) = 90
