@@ -139,12 +139,12 @@ public static class GEffects {
             List<GameObject> gameObjects = new List<GameObject>();
             // Collects obj and its active descendants. A RectTransform is also a Transform, so UI
             // objects are listed twice and get two fades.
-            var objs = obj.GetComponentsInChildren<Transform>();
-            foreach (var o in objs) {
+            var transforms = obj.GetComponentsInChildren<Transform>();
+            foreach (var o in transforms) {
                 gameObjects.Add(o.gameObject);
             }
-            var objs2 = obj.GetComponentsInChildren<RectTransform>();
-            foreach (var o in objs2) {
+            var rectTransforms = obj.GetComponentsInChildren<RectTransform>();
+            foreach (var o in rectTransforms) {
                 gameObjects.Add(o.gameObject);
             }
             // Zero time sets alpha at once and calls the callback before returning.

@@ -31,11 +31,11 @@ public class Gloves : MonoBehaviour
 
     public void Init()
     {
-        Camera cur = GlovesControll.Instance.goalkeeper_camera;
+        Camera goalkeeper_camera = GlovesControll.Instance.goalkeeper_camera;
         // gate_min takes x from the top-right viewport corner and y from the bottom-left corner.
         // gate_max does the reverse.
-        Ray min = cur.ViewportPointToRay(Vector2.zero);
-        Ray max = cur.ViewportPointToRay(Vector2.one);
+        Ray min = goalkeeper_camera.ViewportPointToRay(Vector2.zero);
+        Ray max = goalkeeper_camera.ViewportPointToRay(Vector2.one);
         gate_min = new Vector2(max.origin.x, min.origin.y);
         gate_max = new Vector2(min.origin.x, max.origin.y);
         left_glove.transform.localPosition = new Vector3(0.15f, 0.0f, 0.0f);

@@ -437,14 +437,14 @@ public class PlaygroundController : BaseController {
 
 		// The z value places the hit point on the plane in front of the goal, so the crack appears
 		// where the ball struck.
-		Vector3 v3Pos = new Vector3 ( point.x, point.y, 47.38f );
+		Vector3 world_point = new Vector3 ( point.x, point.y, 47.38f );
 
-		Vector3 pos2d = goalkeeper_camera.WorldToScreenPoint ( v3Pos );
+		Vector3 screen_point = goalkeeper_camera.WorldToScreenPoint ( world_point );
 
-		Vector3 v3 = GetScreen.ScreenToWorldPoint ( pos2d );
+		Vector3 gui_point = GetScreen.ScreenToWorldPoint ( screen_point );
 
 		RectTransform rect = broken_screen.GetComponent<RectTransform> ();
-		rect.position = new Vector3 ( v3.x, v3.y, -10);
+		rect.position = new Vector3 ( gui_point.x, gui_point.y, -10);
 		rect.rotation = Quaternion.Euler ( new Vector3 (0, 0, UnityEngine.Random.Range (0, 360) ) );
 		broken_screen.GetComponent<Animator> ().SetTrigger ("Broken");
 		// Random.Range with int bounds excludes the upper bound, so the trigger is Earthquake1 to
@@ -796,8 +796,8 @@ public class PlaygroundController : BaseController {
 	}
 
 	void PlayCrowdSound () {
-		int type = UnityEngine.Random.Range (0, crowd_loud_sound.Length);
-		AudioController.PlayStream ( source, crowd_loud_sound[type] );
+		int index = UnityEngine.Random.Range (0, crowd_loud_sound.Length);
+		AudioController.PlayStream ( source, crowd_loud_sound[index] );
 	}
 	
 	public override void Process () {
